@@ -182,9 +182,7 @@ namespace ServiceInterface.UsrManager.ServiceImplementation
             #region validación de session token
             try
             {
-                // The service state is checked under the name "UsrUpdateProperties", so this
-                // operation is enabled or disabled together with that entry.
-                CheckServiceState(SERVICE_NAME, "UsrUpdateProperties");
+                CheckServiceState(SERVICE_NAME, "GetUsrs");
                 ValidateSession(request);
 
                 return this.GetUsrs(request);

@@ -61,7 +61,7 @@ namespace BusinessLogic.UsrManager
                     }
                 }
                 else
-                    throw new PermissionDeniedException(base.GetString("Empty Table"));
+                    throw new PermissionDeniedException(base.GetString("PermissionDenied_ExecuteFunction"));
 
                 return oListOrgBE;
             }

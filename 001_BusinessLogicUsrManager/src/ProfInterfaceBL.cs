@@ -63,7 +63,7 @@ namespace BusinessLogic.UsrManager
                     }
                 }
                 else
-                    throw new PermissionDeniedException(base.GetString("Empty Table"));
+                    throw new PermissionDeniedException(base.GetString("PermissionDenied_ExecuteFunction"));
                    
 
                 return oListItemBE;

@@ -61,7 +61,7 @@ namespace BusinessLogic.UsrManager
                     }
                 }
                 else
-                    throw new PermissionDeniedException(base.GetString("Empty Table"));
+                    throw new PermissionDeniedException(base.GetString("PermissionDenied_ExecuteFunction"));
                 
 
                 return oListUnidOperBE;
@@ -97,7 +97,7 @@ namespace BusinessLogic.UsrManager
                     }
                 }
                 else
-                    throw new PermissionDeniedException(base.GetString("Empty Table"));
+                    throw new PermissionDeniedException(base.GetString("PermissionDenied_ExecuteFunction"));
 
                 return oListUnidOperBE;
             }
@@ -133,7 +133,7 @@ namespace BusinessLogic.UsrManager
                 }
             }
             else
-                throw new PermissionDeniedException(base.GetString("Empty Table"));
+                throw new PermissionDeniedException(base.GetString("PermissionDenied_ExecuteFunction"));
           
             return oListOrgBE;
         }

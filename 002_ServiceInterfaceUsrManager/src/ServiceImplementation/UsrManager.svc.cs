@@ -631,9 +631,8 @@ namespace ServiceInterface.UsrManager.ServiceImplementation
 
                 UsrInterfaceBL oUser = UsrInterfaceNETFactory.CreateUsrInterface(this.LanguageId);
                 poUsrBE = UsrManagerTranslators.TranslateUserBE(request.User);
-                // The entity returned by the update is kept only in a local. The response carries
-                // no data from it.
                 poUsrBE = oUser.UsrUpdateProperties(poUsrBE, request.ProfId);
+                resp.User = UsrManagerTranslators.TranslateUserBE(poUsrBE);
 
                 return resp;
             }

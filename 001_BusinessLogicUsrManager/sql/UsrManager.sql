@@ -124,6 +124,12 @@ CREATE TABLE USR_OperationState (
     PRIMARY KEY (ServiceName, OperationName)
 );
 
+-- A user as read: every field but the password.
+CREATE VIEW USR_UserData AS
+    SELECT UsrId, UsrFirstName, UsrLastName, UsrEMail, UsrGender, UsrDate, UsrDateUtc, UsrDefinition, UsrLastUpdate,
+        UsrLastUpdateUtc, UsrPicContentType, UsrPicture, UsrValidate
+    FROM USR_User;
+
 CREATE TABLE USR_ActivityLog (
     LogId INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     RequestType VARCHAR(100) NOT NULL,
@@ -296,7 +302,7 @@ BEGIN
         pUsrDefinition, NOW(), UTC_TIMESTAMP(), pUsrPicContentType, pUsrPicture);
 END$$
 
--- A null password keeps the stored one, since reads never return it.
+-- A null password keeps the stored one, since USR_UserData never returns it.
 CREATE PROCEDURE USR_US_Update(IN pUsrId VARCHAR(50), IN pUsrPwd VARCHAR(100), IN pUsrFirstName VARCHAR(100),
     IN pUsrLastName VARCHAR(100), IN pUsrEMail VARCHAR(200), IN pUsrGender VARCHAR(10), IN pUsrDefinition LONGBLOB,
     IN pUsrPicContentType VARCHAR(100), IN pUsrPicture LONGBLOB)
@@ -326,16 +332,12 @@ END$$
 
 CREATE PROCEDURE USR_US_GetAll()
 BEGIN
-    SELECT UsrId, UsrFirstName, UsrLastName, UsrEMail, UsrGender, UsrDate, UsrDateUtc, UsrDefinition, UsrLastUpdate,
-        UsrLastUpdateUtc, UsrPicContentType, UsrPicture, UsrValidate
-    FROM USR_User ORDER BY UsrId;
+    SELECT * FROM USR_UserData ORDER BY UsrId;
 END$$
 
 CREATE PROCEDURE USR_US_GetByOrgUser(IN pUsrId VARCHAR(50))
 BEGIN
-    SELECT UsrId, UsrFirstName, UsrLastName, UsrEMail, UsrGender, UsrDate, UsrDateUtc, UsrDefinition, UsrLastUpdate,
-        UsrLastUpdateUtc, UsrPicContentType, UsrPicture, UsrValidate
-    FROM USR_User
+    SELECT * FROM USR_UserData
     WHERE UsrId IN (SELECT m.UsrId FROM USR_UserUo m
                     WHERE m.OrgId IN (SELECT c.OrgId FROM USR_UserUo c WHERE c.UsrId = pUsrId))
     ORDER BY UsrId;
@@ -343,9 +345,7 @@ END$$
 
 CREATE PROCEDURE USR_US_GetByUser(IN pUsrId VARCHAR(50))
 BEGIN
-    SELECT UsrId, UsrFirstName, UsrLastName, UsrEMail, UsrGender, UsrDate, UsrDateUtc, UsrDefinition, UsrLastUpdate,
-        UsrLastUpdateUtc, UsrPicContentType, UsrPicture, UsrValidate
-    FROM USR_User WHERE UsrId = pUsrId;
+    SELECT * FROM USR_UserData WHERE UsrId = pUsrId;
 END$$
 
 CREATE PROCEDURE USR_US_GetOrgUoProfByUser(IN pUsrId VARCHAR(50))

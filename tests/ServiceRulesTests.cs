@@ -70,5 +70,19 @@ namespace UsrManager.Tests
             Assert.Equal(1, ServiceFixture.Sql<int>("SELECT COUNT(*) FROM USR_ActivityLog WHERE UsrId = @id AND RequestType = 'GetOrgRequest'", new { id = szUsrId }));
             Assert.Equal(1, ServiceFixture.Sql<int>("SELECT COUNT(*) FROM USR_ActivityLog WHERE UsrId = @id AND RequestType = 'GetUoRequest'", new { id = szUsrId }));
         }
+
+        [Fact]
+        public void ExceptionShielding_AnErrorThatIsNoFaultBecomesAGenericFault()
+        {
+            ServiceFixture.Sql<int>("RENAME TABLE USR_ActivityLog TO USR_ActivityLogOff");
+            try
+            {
+                Assert.Equal("An error has occurred while processing the request.", FaultOf(() => F.Service.GetOrgs(F.As(new GetOrgRequest { ProfId = "ADMIN" }))));
+            }
+            finally
+            {
+                ServiceFixture.Sql<int>("RENAME TABLE USR_ActivityLogOff TO USR_ActivityLog");
+            }
+        }
     }
 }

@@ -80,7 +80,7 @@ namespace ServiceInterface.Common
             if (error is FaultException)
                 return;
 
-            FaultException oFault = new FaultException("An error has occurred while processing the request.");
+            FaultException oFault = new FaultException("An error has occurred while processing the request.", new FaultCode("Receiver"));
             fault = Message.CreateMessage(version, oFault.CreateMessageFault(), oFault.Action);
         }
     }

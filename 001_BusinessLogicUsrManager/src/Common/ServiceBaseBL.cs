@@ -45,7 +45,8 @@ namespace BusinessLogic.Common
         }
 
         /// <summary>
-        /// Refuses a token that Login did not issue to the user.
+        /// Refuses a token that Login did not issue to the user, with a message in the language
+        /// GetDefaultLanguage resolves from LanguageId (the request's) and the user.
         /// </summary>
         public void ValidateSession(string pUsrId, string pSessionToken)
         {
@@ -53,7 +54,10 @@ namespace BusinessLogic.Common
             {
                 if (!connection.Query("[USR_SEC_SessionGet]", new { Token = pSessionToken, UsrId = pUsrId },
                         commandType: CommandType.StoredProcedure).Any())
+                {
+                    LanguageId = GetDefaultLanguage(pUsrId, null, LanguageId).LanguageId;
                     throw new PermissionDeniedException(base.GetString("InvalidSession"));
+                }
             }
         }
 

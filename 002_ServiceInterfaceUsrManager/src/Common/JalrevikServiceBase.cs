@@ -39,8 +39,7 @@ namespace ServiceInterface.Common
         /// </summary>
         protected void ValidateSession(AuthenticatedRequestBase poRequest)
         {
-            new ServiceBaseBL(GetDefaultLanguage(poRequest.UsrId, null, poRequest.LanguageId).LanguageId)
-                .ValidateSession(poRequest.UsrId, poRequest.SessionToken);
+            new ServiceBaseBL(poRequest.LanguageId).ValidateSession(poRequest.UsrId, poRequest.SessionToken);
         }
 
         /// <summary>

@@ -34,7 +34,7 @@ namespace UsrManager.Tests
         {
             string szUsrId = F.AddUser("ORG1", "UO12", "USER");
 
-            F.Service.AddPropsSetByUser(F.As(new AddPropsProfRequest { ProfId = "ADMIN", pUsrId = szUsrId, ListExtProp = Props("111") }));
+            Assert.True(F.Service.AddPropsSetByUser(F.As(new AddPropsProfRequest { ProfId = "ADMIN", pUsrId = szUsrId, ListExtProp = Props("111") })).Result);
             Assert.Equal("111", Get(szUsrId, "G1", "Tel"));
             Assert.Equal("CL", Get(szUsrId, "G2", "Pais"));
 
@@ -46,7 +46,7 @@ namespace UsrManager.Tests
         [Fact]
         public void AddPropsSetByProf_StoresEachItemForTheProfile()
         {
-            F.Service.AddPropsSetByProf(F.As(new AddPropsProfRequest { ProfId = "ADMIN", ListExtProp = Props("333") }));
+            Assert.True(F.Service.AddPropsSetByProf(F.As(new AddPropsProfRequest { ProfId = "ADMIN", ListExtProp = Props("333") })).Result);
 
             Assert.Equal("333", ServiceFixture.Sql<string>("SELECT ItemValue FROM USR_ProfAddProp WHERE ProfId = 'ADMIN' AND GrpId = 'G1' AND ItemId = 'Tel'"));
             Assert.Equal("Contacto", ServiceFixture.Sql<string>("SELECT GrpDescription FROM USR_ProfAddProp WHERE ProfId = 'ADMIN' AND GrpId = 'G1'"));

@@ -82,7 +82,7 @@ namespace UsrManager.Tests
             F.Service.UsrAdd(F.As(new AddUsrRequest { ProfId = "SUPERADMIN", User = new User { UsrId = szUsrId } }));
             List<User> oUser = new List<User> { UserIn(szUsrId, "ORG1", "UO12", "V7") };
 
-            F.Service.UsersAddToProfileVertical(F.As(new AddUsrToProfVertRequest { ProfId = "SUPERADMIN", UsrProfId = "ADMIN", AssignedUsers = oUser, AssignedVerticals = oUser }));
+            Assert.True(F.Service.UsersAddToProfileVertical(F.As(new AddUsrToProfVertRequest { ProfId = "SUPERADMIN", UsrProfId = "ADMIN", AssignedUsers = oUser, AssignedVerticals = oUser })).Result);
             Assert.Contains(szUsrId, UsersOf("ADMIN"));
             Assert.Equal("Finanzas", ServiceFixture.Sql<string>("SELECT VerticalName FROM USR_UserVertical WHERE UsrId = @id AND VerticalId = 'V7'", new { id = szUsrId }));
 

@@ -805,6 +805,7 @@ namespace ServiceInterface.UsrManager.ServiceImplementation
                                                                                                            poVertcalToAdd,
                                                                                                            poVertcalToDelete,
                                                                                                            request.LanguageId);
+                response.Result = true;
                 return response;
             }
             catch
@@ -836,6 +837,7 @@ namespace ServiceInterface.UsrManager.ServiceImplementation
                 poExtProp = UsrManagerTranslators.TraslateListExtPropBE(request.ListExtProp);
                 usuario.AddPropsSetByProf(request.ProfId, poExtProp);
 
+                response.Result = true;
                 return response;
             }
             catch
@@ -864,6 +866,7 @@ namespace ServiceInterface.UsrManager.ServiceImplementation
                 // it.
                 usuario.AddPropsSetByUser(request.pUsrId, request.ProfId, poExtProp);
 
+                response.Result = true;
                 return response;
             }
             catch

@@ -95,13 +95,19 @@ namespace UsrManager.Tests
         public void UsersAddToProfileVertical_ForeignOrganizationIsRefused()
         {
             string szAdmin = F.AddUser("ORG2", "UO21", "ADMIN"), szUsrId = F.AddUser("ORG2", "UO22", "USER");
-            string szToken = F.Login(szAdmin, "pwd").SessionToken;
+            string szNoOrg = ServiceFixture.NewId("no");
+            F.Service.UsrAdd(F.As(new AddUsrRequest { ProfId = "SUPERADMIN", User = new User { UsrId = szNoOrg, UsrPwd = "pwd" } }));
             List<User> oUser = new List<User> { UserIn(szUsrId, "ORG1", "UO11", "V1") };
 
-            FaultException oFault = Assert.ThrowsAny<FaultException>(() => F.Service.UsersAddToProfileVertical(F.As(
-                new AddUsrToProfVertRequest { ProfId = "ADMIN", UsrProfId = "ADMIN", AssignedUsers = oUser, LanguageId = "en" }, szAdmin, szToken)));
+            // A caller of ORG2 alone, and a caller of no organization at all.
+            foreach (string szCaller in new[] { szAdmin, szNoOrg })
+            {
+                string szToken = F.Login(szCaller, "pwd").SessionToken;
+                FaultException oFault = Assert.ThrowsAny<FaultException>(() => F.Service.UsersAddToProfileVertical(F.As(
+                    new AddUsrToProfVertRequest { ProfId = "ADMIN", UsrProfId = "ADMIN", AssignedUsers = oUser, LanguageId = "en" }, szCaller, szToken)));
 
-            Assert.Equal("The user's organization is not valid.", oFault.Message);
+                Assert.Equal("The user's organization is not valid.", oFault.Message);
+            }
             Assert.DoesNotContain(szUsrId, UsersOf("ADMIN"));
         }
     }

@@ -143,9 +143,8 @@ namespace BusinessLogic.UsrManager
 
                     if (oUserBE.ListOrgBE != null && oUserBE.ListOrgBE.Count > 0)
                     {
-                        // When the allowed set comes back empty, no organization is rejected and
-                        // validation passes.
-                        if (oDataSet != null && oDataSet.Tables.Count > 0 && oDataSet.Tables[0].Rows.Count > 0)
+                        // When the allowed set comes back empty, every organization is rejected.
+                        if (oDataSet != null && oDataSet.Tables.Count > 0)
                         {
                             foreach (OrgBE oOrgBE in oUserBE.ListOrgBE)
                             {

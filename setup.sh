@@ -28,4 +28,4 @@ CREATE USER IF NOT EXISTS 'usrmanager'@'127.0.0.1' IDENTIFIED BY 'usrmanager';
 GRANT ALL PRIVILEGES ON usrmanager.* TO 'usrmanager'@'localhost';
 GRANT ALL PRIVILEGES ON usrmanager.* TO 'usrmanager'@'127.0.0.1';
 SQL
-mariadb --protocol=socket usrmanager < 001_BusinessLogicUsrManager/sql/UsrManager.sql
+mariadb --protocol=socket usrmanager < BusinessLogicUsrManager/sql/UsrManager.sql

@@ -16,7 +16,7 @@ namespace BusinessLogic.UsrManager
         /// <summary>
         /// Attribute user organizational unit Interface.
         /// </summary>
-        private IUofInterface m_oUoInterface;
+        private IUoInterface m_oUoInterface;
         /// <summary>
         /// Rights checker consulted before any unit data is read.
         /// </summary>
@@ -25,7 +25,7 @@ namespace BusinessLogic.UsrManager
         /// <summary>
         /// Constructor method.
         /// </summary>
-        public UoInterfaceBL(string pszLanguageId, IUofInterface poUoInterface, ProfRightsBL poProfRightsBL)
+        public UoInterfaceBL(string pszLanguageId, IUoInterface poUoInterface, ProfRightsBL poProfRightsBL)
             : base(pszLanguageId)
         {
             m_oUoInterface = poUoInterface;

@@ -25,7 +25,7 @@ namespace BusinessLogic.UsrManager.Interfaces
     /// <summary>
     /// Data access of operational units.
     /// </summary>
-    public interface IUofInterface
+    public interface IUoInterface
     {
         DataSet UoGetAll();
         DataSet UoGetAllByOrg(string pOrgId);

@@ -38,7 +38,7 @@ namespace ResourceAccess.UsrManager
     /// <summary>
     /// Data access of operational units.
     /// </summary>
-    public class UoDAC : BaseDAC, IUofInterface
+    public class UoDAC : BaseDAC, IUoInterface
     {
         public DataSet UoGetAll()
         {

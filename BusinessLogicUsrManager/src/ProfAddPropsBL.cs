@@ -121,8 +121,7 @@ namespace BusinessLogic.UsrManager
 
         /// <summary>
         /// Reads a single extended property value for a user, group and item. An empty string means
-        /// either no row was found or the caller lacked nothing; the permission case throws
-        /// instead.
+        /// no row was found; the permission case throws instead.
         /// </summary>
         public string AddPropsGetByUser(string ProfId,string UsrId,string GroupId,string ItemId)
         {

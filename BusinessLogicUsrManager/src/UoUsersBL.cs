@@ -19,8 +19,8 @@ namespace BusinessLogic.UsrManager
         private IUoUsers m_IUoUsers;
 
         /// <summary>
-        /// Stays null when the one- or two-argument constructor is used, so UserAddToUo would then
-        /// throw a NullReferenceException.
+        /// Stays null when the parameterless or two-argument constructor is used, so UserAddToUo
+        /// would then throw a NullReferenceException.
         /// </summary>
         private ProfRightsBL m_oProfRightsBL;
 
